@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using RalmeRel.Database;
 using RalmeRel.Entities.Area;
@@ -108,7 +106,7 @@ namespace RalmeRel.Business
 
         public string GetProvinceName(City city)
         {
-            return "";
+            return city.ProvinceName;
         }
     }
 }
