@@ -33,7 +33,7 @@ namespace RalmeRel.Weather.Interface.WeatherCN
             {
                 switch (e.Status)
                 {
-                    case GeoPositionStatus.Ready:
+                    case GeoPositionStatus.NoData:
                     case GeoPositionStatus.Disabled:
                         geo.Stop();
 

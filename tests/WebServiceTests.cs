@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using RalmeRel.Entities.Area;
+using RalmeRel.Entities.InternalWeather;
+using RalmeRel.Entities.Weather;
+using RalmeRel.Interface.Feedback;
+using RalmeRel.Weather.Interface.Internal;
+using RalmeRel.Weather.Interface.WeatherCN;
+using Alarm = RalmeRel.Weather.Interface.WeatherCN.Alarm;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RalmeRel.Tests
+{
+    /// <summary>
+    /// Runs against the web-services stand-in that test.sh starts (http_proxy, WEB_SERVICES_STATE).
+    /// </summary>
+    public class WebServiceTests
+    {
+        private static readonly City Beijing = new City() { Code = "101010100", Name = "北京" };
+        private static readonly City Shanghai = new City() { Code = "101020100", Name = "上海" };
+        private static readonly City Guangzhou = new City() { Code = "101280101", Name = "广州" };
+
+        /// <summary>
+        /// Starts a call and waits for its callback or its error callback.
+        /// </summary>
+        internal static T Await<T>(Action<Action<T>, Action<WebException>> call)
+        {
+            var done = new ManualResetEvent(false);
+            T result = default(T);
+            WebException error = null;
+            call(r => { result = r; done.Set(); }, e => { error = e; done.Set(); });
+            Assert.True(done.WaitOne(TimeSpan.FromSeconds(20)), "no answer");
+            if (error != null)
+            {
+                throw error;
+            }
+            return result;
+        }
+
+        private static Geo.ActionResult Locate()
+        {
+            return Await<Geo.ActionResult>((action, error) => Geo.Get(action));
+        }
+
+        [Fact]
+        public void ForecastBringsTheCitysWeather()
+        {
+            var weather = Await<CityWeatherData>((action, error) => FForecast.Get(Beijing, action, error));
+
+            Assert.Same(Beijing, weather.CityData);
+            Assert.Equal("北京", weather.Fwd.tqyb.city);
+            Assert.Equal(DateTime.Now.ToString("yyyy年M月d日"), weather.Fwd.tqyb.date_y);
+            Assert.Equal(DateTime.Now.Hour >= 18, weather.Fwd.tqyb.IsNight);
+            Assert.EndsWith("℃", weather.Fwd.tqyb.temp6);
+            Assert.Equal("101010100", weather.Awd.tqsk.areaID);
+            Assert.Contains("北京", weather.AdData.roll[0].content);
+            Assert.True(weather.UpDataTime > DateTime.Now.AddMinutes(-1));
+        }
+
+        [Fact]
+        public void AnUnknownCityReachesTheErrorCallback()
+        {
+            var unknown = new City() { Code = "101190402", Name = "常熟" };
+            Assert.Throws<WebException>(() => Await<CityWeatherData>((action, error) => FForecast.Get(unknown, action, error)));
+        }
+
+        [Fact]
+        public void AlarmsAreMatchedToTheirCities()
+        {
+            var one = Await<IEnumerable<CityAlarm>>((action, error) => Alarm.Get(Beijing, action, error)).ToList();
+            Assert.Same(Beijing, one.Single().Cityalarm);
+            Assert.Equal("大风", one.Single().Recdata.warning.st);
+
+            // Shanghai has no alarm, so two records come back for three cities.
+            var several = Await<IEnumerable<CityAlarm>>((action, error) => Alarm.Get(new[] { Guangzhou, Shanghai, Beijing }, action, error)).ToList();
+            Assert.Equal(new[] { Beijing, Guangzhou }, several.Select(a => a.Cityalarm).OrderBy(c => c.Code));
+            Assert.Equal("暴雨", several.Single(a => a.Cityalarm == Guangzhou).Recdata.warning.st);
+        }
+
+        [Fact]
+        public void ExponentBringsTheFourIndices()
+        {
+            var indices = Await<List<WeatherIndexRec>>((action, error) => Exponent.Get(Beijing, action, error));
+
+            Assert.Equal(new[] { "冷", "弱", "较不宜", "适宜" }, indices.Select(i => i.tqzs.hint_24));
+        }
+
+        [Fact]
+        public void GeoFindsTheNearestCityOrSaysWhy()
+        {
+            Environment.SetEnvironmentVariable("PHONE_LOCATION", "23.100,113.200");
+            try
+            {
+                var found = Locate();
+                Assert.True(found.Success);
+                Assert.Equal("101280101", found.Result);
+
+                // A proxy that takes the request and drops the connection: the network is gone.
+                var dropper = new TcpListener(IPAddress.Loopback, 0);
+                dropper.Start();
+                dropper.BeginAcceptTcpClient(ar =>
+                {
+                    using (var client = dropper.EndAcceptTcpClient(ar))
+                    {
+                        client.GetStream().Read(new byte[4096], 0, 4096);
+                    }
+                }, null);
+                var proxy = WebRequest.DefaultWebProxy;
+                WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)dropper.LocalEndpoint).Port);
+                try
+                {
+                    Assert.Equal("定位失败，当前网络不可用", Locate().Result);
+                }
+                finally
+                {
+                    WebRequest.DefaultWebProxy = proxy;
+                    dropper.Stop();
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PHONE_LOCATION", null);
+            }
+
+            var off = Locate();
+            Assert.False(off.Success);
+            Assert.Equal("定位失败，请重试", off.Result);
+        }
+
+        [Fact]
+        public void WeathercsIsAnsweredWithTheAskedParts()
+        {
+            var result = Await<WeatherResult>((action, error) => Weathercs.Get(Guangzhou, DataType.weatherinfo | DataType.now | DataType.tqyj, action, error));
+
+            Assert.Equal("广州", result.weatherinfo.city);
+            Assert.Equal("101280101", result.now.cityid);
+            Assert.Equal("暴雨", result.tqyj.weather);
+            Assert.Null(result.tqzs);
+        }
+
+        [Fact]
+        public void FeedbackIsSentAndOnlyAnsweredQuestionsGetReplies()
+        {
+            var answered = new Feedback() { Id = Guid.NewGuid().ToString("N"), Content = "能加上空气质量吗？" };
+            var unanswered = new Feedback() { Id = Guid.NewGuid().ToString("N"), Content = "很好用" };
+            Assert.Equal(200, Await<int>((action, error) => FeedbackSender.SendFeedback(answered, action, error)));
+            Assert.Equal(200, Await<int>((action, error) => FeedbackSender.SendFeedback(unanswered, action, error)));
+
+            File.AppendAllText(Path.Combine(Environment.GetEnvironmentVariable("WEB_SERVICES_STATE"), "answers.txt"), answered.Id + "\t下个版本加上。\n");
+
+            var reply = Await<FeedbackReply>((action, error) => FeedbackReciver.ReciveFeedback(new[] { answered.Id, unanswered.Id }, action, error));
+            var item = reply.Replies.Single();
+            Assert.Equal(answered.Id, item.QuestionId);
+            Assert.Equal("下个版本加上。", item.Reply);
+            Assert.True(item.Flag);
+            Assert.True(item.AskTime > DateTime.UtcNow.AddMinutes(-5));
+        }
+    }
+}
