@@ -4,7 +4,6 @@ using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
 using RalmeRel.Business;
 using RalmeRel.Entities.Area;
-using RalmeRel.ViewModels.Settings;
 using RalmeRel.ViewModels.Weather;
 using FlurryWP7SDK;
 

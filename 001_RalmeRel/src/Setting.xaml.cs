@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
 using RalmeRel.ViewModels.Feedback;
-using RalmeRel.ViewModels.Settings;
 using Microsoft.Phone.Tasks;
 using RalmeRel.ViewModels.Weather;
 

@@ -5,6 +5,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.IO;
+using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 
 namespace System.Data.SqlServerCe
@@ -132,10 +133,13 @@ namespace System.Data.SqlServerCe
         private readonly SqliteCommand inner = new SqliteCommand();
         private SqlCeConnection connection;
 
+        /// <summary>
+        /// SQL Server Compact's leading "SELECT TOP (n)" is SQLite's "LIMIT n".
+        /// </summary>
         public override string CommandText
         {
             get { return inner.CommandText; }
-            set { inner.CommandText = value; }
+            set { inner.CommandText = Regex.Replace(value, @"^SELECT TOP \((\d+)\) (.*)$", "SELECT $2 LIMIT $1", RegexOptions.Singleline); }
         }
 
         public override int CommandTimeout

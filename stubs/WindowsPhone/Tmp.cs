@@ -1,2 +1,0 @@
-namespace System.Windows.Controls { public class Control { } }
-namespace System.Windows.Media.Animation { public class Storyboard { } }
