@@ -61,6 +61,14 @@ namespace RalmeRel.Tests
         }
 
         /// <summary>
+        /// What the app printed after each touch, the start first.
+        /// </summary>
+        public static string[] Pages(string output)
+        {
+            return output.Split(new[] { "\n> " }, StringSplitOptions.None);
+        }
+
+        /// <summary>
         /// The last page printed.
         /// </summary>
         public static string LastPage(string output)

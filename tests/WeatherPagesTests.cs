@@ -30,7 +30,7 @@ namespace RalmeRel.Tests
         public void TheAreaTreeIsBrowsedDownAndBackUp()
         {
             var output = PhoneRun.Launch("tap Pivot 1", "tap ProvinceList 2", "tap SubAreaList 1", "tap AreaPath 1", "tap AreaPath 0", "tap ProvinceList 2", "tap SubAreaList 1", "tap SubAreaList 1");
-            var pages = output.Split(new[] { "> " }, StringSplitOptions.None);
+            var pages = PhoneRun.Pages(output);
 
             Assert.Contains("AreaPath:\n  [0] 全国\n  [1] 江苏\n  [2] 苏州\nSubAreaList:\n  [0] 苏州\n  [1] 常熟", pages[3]);
             Assert.Contains("AreaPath:\n  [0] 全国\n  [1] 江苏\nSubAreaList:\n  [0] 南京\n  [1] 苏州", pages[4]);
