@@ -66,7 +66,7 @@ namespace PhoneHost
 
         private static void Pump()
         {
-            Deployment.Current.Dispatcher.Run(TimeSpan.FromMilliseconds(300));
+            Deployment.Current.Dispatcher.Run(TimeSpan.FromMilliseconds(400));
         }
 
         /// <summary>

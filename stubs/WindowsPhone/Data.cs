@@ -90,6 +90,12 @@ namespace System.Windows.Data
                 value = Read(value, names[i]);
             }
 
+            // A text shows any value as its text.
+            if (Property.PropertyType == typeof(string) && value != null)
+            {
+                value = value.ToString();
+            }
+
             updating = true;
             try
             {

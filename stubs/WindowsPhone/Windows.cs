@@ -47,6 +47,8 @@ namespace System.Windows
     {
         internal string Name { get; private set; }
 
+        internal Type PropertyType { get; private set; }
+
         internal PropertyMetadata Metadata { get; private set; }
 
         public static DependencyProperty Register(string name, Type propertyType, Type ownerType, PropertyMetadata typeMetadata)
@@ -56,7 +58,7 @@ namespace System.Windows
             {
                 metadata = new PropertyMetadata(Activator.CreateInstance(propertyType), metadata.PropertyChangedCallback);
             }
-            return new DependencyProperty() { Name = name, Metadata = metadata };
+            return new DependencyProperty() { Name = name, PropertyType = propertyType, Metadata = metadata };
         }
     }
 
