@@ -6,4 +6,4 @@ export XDG_CONFIG_HOME=$(mktemp -d)
 . "$(dirname "$0")/setup.sh"
 
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe | head -n 1)
-mono "$runner" tests/bin/Debug/RalmeRel.Tests.dll
+timeout 1800 mono "$runner" tests/bin/Debug/RalmeRel.Tests.dll

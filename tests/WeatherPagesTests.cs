@@ -61,6 +61,14 @@ namespace RalmeRel.Tests
         }
 
         [Fact]
+        public void TheCitiesAreSavedOnDeactivationAndLoadedOnActivation()
+        {
+            var output = PhoneRun.Launch("tap Pivot 1", "tap HotCities 1", "back", "deactivate", "activate");
+
+            Assert.Contains("pivot: item 0 of 1\nCityName: 上海\nTemp: 8", PhoneRun.LastPage(output));
+        }
+
+        [Fact]
         public void ACityIsDeletedInDeleteMode()
         {
             var output = PhoneRun.Launch("tap Pivot 1", "tap HotCities 0", "tap Pivot 1", "tap HotCities 1", "bar 0", "tap DeleteButton#0", "bar 0");

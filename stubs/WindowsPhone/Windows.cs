@@ -4,10 +4,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Data;
 using System.Windows.Input;
@@ -166,17 +164,16 @@ namespace System.Windows
 
         public Transform RenderTransform { get; set; }
 
-        internal bool IsMouseCaptured { get; private set; }
-
+        /// <summary>
+        /// The host sends every move of a drag to the element it started on.
+        /// </summary>
         public bool CaptureMouse()
         {
-            IsMouseCaptured = true;
             return true;
         }
 
         public void ReleaseMouseCapture()
         {
-            IsMouseCaptured = false;
         }
 
         public void InvalidateMeasure()
