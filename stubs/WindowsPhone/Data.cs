@@ -19,10 +19,6 @@ namespace System.Windows.Data
 
     public class Binding
     {
-        public Binding()
-        {
-        }
-
         public Binding(string path)
         {
             Path = path;

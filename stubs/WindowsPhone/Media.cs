@@ -19,11 +19,6 @@ namespace System.Windows.Media
         {
             return new Color() { A = a, R = r, G = g, B = b };
         }
-
-        public override string ToString()
-        {
-            return string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", A, R, G, B);
-        }
     }
 
     public class Brush
@@ -141,11 +136,6 @@ namespace System.Windows.Threading
             queue.Add(a);
         }
 
-        public void BeginInvoke(Delegate d, params object[] args)
-        {
-            queue.Add(() => d.DynamicInvoke(args));
-        }
-
         /// <summary>
         /// Runs queued work on this thread until none came for the quiet time; an exception goes
         /// to the application's UnhandledException, and is thrown on when nobody handled it.
@@ -162,8 +152,7 @@ namespace System.Windows.Threading
                 }
                 catch (Exception e)
                 {
-                    var exception = e is System.Reflection.TargetInvocationException ? e.InnerException : e;
-                    if (!Application.Current.Report(exception))
+                    if (!Application.Current.Report(e))
                     {
                         throw;
                     }

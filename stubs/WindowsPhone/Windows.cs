@@ -101,12 +101,6 @@ namespace System.Windows
             }
         }
 
-        public void ClearValue(DependencyProperty dp)
-        {
-            SetValue(dp, dp.Metadata.DefaultValue);
-            values.Remove(dp);
-        }
-
         internal virtual void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
             if (e.Property.Metadata.PropertyChangedCallback != null)
