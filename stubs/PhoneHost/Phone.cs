@@ -287,10 +287,19 @@ namespace PhoneHost
             if (looping != null)
             {
                 var selected = looping.DataSource.SelectedItem;
-                return string.Format("{0}: {1} < {2} > {3}", element.Name,
-                    Describe(selected == null ? null : looping.DataSource.GetPrevious(selected), looping.ItemTemplate, null),
-                    Describe(selected, looping.ItemTemplate, null),
-                    Describe(selected == null ? null : looping.DataSource.GetNext(selected), looping.ItemTemplate, null));
+                Func<Func<object, object>, string> neighbour = step =>
+                {
+                    try
+                    {
+                        return Describe(selected == null ? null : step(selected), looping.ItemTemplate, null);
+                    }
+                    catch (Exception e)
+                    {
+                        // The app can't make that item; the phone would show it blank.
+                        return "(" + e.GetType().Name + ")";
+                    }
+                };
+                return string.Format("{0}: {1} < {2} > {3}", element.Name, neighbour(looping.DataSource.GetPrevious), Describe(selected, looping.ItemTemplate, null), neighbour(looping.DataSource.GetNext));
             }
             return null;
         }
