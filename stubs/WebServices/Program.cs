@@ -180,6 +180,17 @@ namespace WebServices
             return (celsius * 9 / 5 + 32) + "℉";
         }
 
+        /// <summary>
+        /// Day i's weather and its high and low, in Celsius and Fahrenheit, as both forecasts
+        /// give them.
+        /// </summary>
+        private static void Day(JObject part, int i, JToken day)
+        {
+            part["weather" + i] = day[0];
+            part["temp" + i] = string.Format("{0}℃~{1}℃", day[1], day[2]);
+            part["tempF" + i] = Fahrenheit((int)day[1]) + "~" + Fahrenheit((int)day[2]);
+        }
+
         private static JObject Today(JObject city)
         {
             var now = DateTime.Now;
@@ -202,9 +213,7 @@ namespace WebServices
             for (int i = 1; i <= days.Count; i++)
             {
                 var day = days[i - 1];
-                tqyb["weather" + i] = day[0];
-                tqyb["temp" + i] = string.Format("{0}℃~{1}℃", day[1], day[2]);
-                tqyb["tempF" + i] = Fahrenheit((int)day[1]) + "~" + Fahrenheit((int)day[2]);
+                Day(tqyb, i, day);
                 tqyb["fx" + i] = day[3];
                 tqyb["fl" + i] = day[4];
                 tqyb["img" + i] = images[(string)day[0]].ToString();
@@ -319,9 +328,7 @@ namespace WebServices
                 for (int i = 1; i <= days.Count; i++)
                 {
                     var day = days[i - 1];
-                    info["weather" + i] = day[0];
-                    info["temp" + i] = string.Format("{0}℃~{1}℃", day[1], day[2]);
-                    info["tempF" + i] = Fahrenheit((int)day[1]) + "~" + Fahrenheit((int)day[2]);
+                    Day(info, i, day);
                     info["wind" + i] = (string)day[3] + day[4];
                     info["img" + (2 * i - 1)] = info["img" + (2 * i)] = images[(string)day[0]].ToString();
                     info["img_title" + (2 * i - 1)] = info["img_title" + (2 * i)] = day[0];
