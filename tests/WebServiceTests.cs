@@ -67,7 +67,7 @@ namespace RalmeRel.Tests
         [Fact]
         public void AnUnknownCityReachesTheErrorCallback()
         {
-            var unknown = new City() { Code = "101190402", Name = "常熟" };
+            var unknown = new City() { Code = "101190201", Name = "无锡" };
             Assert.Throws<WebException>(() => Await<CityWeatherData>((action, error) => FForecast.Get(unknown, action, error)));
         }
 

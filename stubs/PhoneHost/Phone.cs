@@ -110,6 +110,10 @@ namespace PhoneHost
         private Action Resolve(string[] words, string line)
         {
             var bar = Page == null ? null : Page.ApplicationBar;
+            if ((words[0] == "bar" || words[0] == "menu") && (bar == null || !bar.IsVisible))
+            {
+                throw new ArgumentException("No application bar is shown.");
+            }
             switch (words[0])
             {
                 case "tap":

@@ -13,8 +13,8 @@ namespace RalmeRel.ViewModels.Weather
         private static WeatherSettingModel instance;
         private int updateBegin = 7;
         private int updateEnd = 22;
-        private decimal updateSplit1 = 8;
-        private decimal updateSplit2 = 18;
+        private decimal updateSplit1 = 8.0m;
+        private decimal updateSplit2 = 18.0m;
 
         public static WeatherSettingModel Instance
         {
