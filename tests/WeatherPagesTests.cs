@@ -1,4 +1,7 @@
 using System;
+using System.Reflection;
+using System.Windows.Controls;
+using PhoneHost;
 using Xunit;
 
 namespace RalmeRel.Tests
@@ -45,6 +48,22 @@ namespace RalmeRel.Tests
             var output = PhoneRun.Launch("tap Pivot 1", "type textBox 成", "tap SearchResult 0", "tap Pivot 1", "type textBox nanj", "tap SearchResult 0", "tap Pivot 1", "type textBox cs", "tap SearchResult 0");
 
             Assert.Contains("CityList:\n  [0] Name: 成都, Province: [四川]\n  [1] Name: 南京, Province: [江苏]\n  [2] Name: 常熟, Province: [江苏]", PhoneRun.LastPage(output));
+        }
+
+        [Fact]
+        public void TheProvincesAndTheFoundCitiesCanBeListedAgain()
+        {
+            var phone = new Phone();
+            phone.Start();
+            phone.Touch("tap Pivot 1");
+            phone.Touch("type textBox nanj");
+
+            // A list reads its source again each time it lays its items out.
+            foreach (var name in new[] { "ProvinceList", "SearchResult" })
+            {
+                var list = (ListBox)phone.Page.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(phone.Page);
+                Assert.NotEmpty(list.ItemsSource);
+            }
         }
 
         [Fact]

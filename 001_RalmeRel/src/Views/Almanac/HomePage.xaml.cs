@@ -62,8 +62,8 @@ namespace RalmeRel.Views.Almanac
                 return;
 
             var date = newModel.Today;
-            // The date and index are read here on the UI thread, before the work moves to the
-            // thread pool.
+            // The date and index are read here, before the work is queued on the UI thread's
+            // dispatcher, where the bound models and the navigation handlers also run.
             var selectedIndex = AcmanacList.SelectedIndex;
 
             WaitCallback getData = delegate(object obj)
@@ -83,7 +83,7 @@ namespace RalmeRel.Views.Almanac
                 }
             };
 
-            ThreadPool.QueueUserWorkItem(getData);
+            Dispatcher.BeginInvoke(() => getData(null));
         }
     }
 }

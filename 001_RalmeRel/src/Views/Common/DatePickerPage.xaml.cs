@@ -62,8 +62,8 @@ namespace RalmeRel.Views.Common {
 
         protected override void OnNavigatedFrom(NavigationEventArgs e)
         {
-            // Runs on every departure, cancel included, and a null Value becomes the current time.
-            AlmanacModel.Model.SetDate(this.Value.GetValueOrDefault(DateTime.Now));
+            // Runs on every departure, cancel included, and a null Value keeps the almanac's date.
+            AlmanacModel.Model.SetDate(this.Value.GetValueOrDefault(AlmanacModel.Model.Today));
             base.OnNavigatedFrom(e);
         }
 

@@ -214,7 +214,7 @@ namespace RalmeRel.Views.Weather
                                   where c.Name.StartsWith(key) || c.Pinyin.StartsWith(key) || c.Py.StartsWith(key)
                                   select c;
 
-                    SearchResult.ItemsSource = tmpList;
+                    SearchResult.ItemsSource = tmpList.ToList();
                 }
             }
         }
@@ -276,7 +276,7 @@ namespace RalmeRel.Views.Weather
             using(var dc = new DataContext())
             {
                 // Provinces are listed in pinyin order.
-                ProvinceList.ItemsSource = dc.Provinces.OrderBy(p => p.Pinyin);
+                ProvinceList.ItemsSource = dc.Provinces.OrderBy(p => p.Pinyin).ToList();
             }
 
             LoadHotCities();

@@ -31,9 +31,9 @@ namespace Expression.Blend.DataStore.DataStore
             foreach (var wr in registrar)
             {
                 // Collected stores are skipped and do not receive the notification.
-                if (wr.IsAlive)
+                DataStore ds = (DataStore)wr.Target;
+                if (ds != null)
                 {
-                    DataStore ds = (DataStore)wr.Target;
                     ds.FirePropertyChanged(property);
                 }
             }
@@ -80,8 +80,10 @@ namespace Expression.Blend.DataStore.DataStore
             try
             {
                 Uri uri = new Uri("/RalmeRel;component/DataStore/DataStore/DataStore.xaml", UriKind.Relative);
-                if (Application.GetResourceStream(uri) != null)
+                var resource = Application.GetResourceStream(uri);
+                if (resource != null)
                     {
+                        resource.Stream.Dispose();
                         // Loading stays true during LoadComponent so assignments made by the load
                         // can check AssignementAllowed. Registration comes after the load, so the
                         // store being loaded is not counted yet.
