@@ -4,7 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using RalmeRel.Entities.Area;
 using RalmeRel.Entities.InternalWeather;
 using RalmeRel.Entities.Weather;
@@ -44,6 +47,53 @@ namespace RalmeRel.Tests
             return result;
         }
 
+        /// <summary>
+        /// Makes call through a proxy that reads its one request and answers it with reply.
+        /// </summary>
+        private static void Answering(string reply, Action call)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var served = Task.Run(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                using (var stream = client.GetStream())
+                {
+                    var reader = new StreamReader(stream, Encoding.ASCII);
+                    var head = "";
+                    for (var line = reader.ReadLine(); !string.IsNullOrEmpty(line); line = reader.ReadLine())
+                    {
+                        head += line + "\n";
+                    }
+                    var answer = head.Contains("100-continue") ? "HTTP/1.1 100 Continue\r\n\r\n" : "";
+                    stream.Write(Encoding.ASCII.GetBytes(answer), 0, answer.Length);
+                    var length = Regex.Match(head, "Content-Length: (\\d+)");
+                    var body = new char[length.Success ? int.Parse(length.Groups[1].Value) : 0];
+                    for (int read = 0; read < body.Length;)
+                    {
+                        read += reader.Read(body, read, body.Length - read);
+                    }
+
+                    var bytes = Encoding.UTF8.GetBytes(reply);
+                    answer = "HTTP/1.1 200 OK\r\nContent-Length: " + bytes.Length + "\r\nConnection: close\r\n\r\n";
+                    stream.Write(Encoding.ASCII.GetBytes(answer), 0, answer.Length);
+                    stream.Write(bytes, 0, bytes.Length);
+                }
+            });
+            var proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+            try
+            {
+                call();
+                Assert.True(served.Wait(TimeSpan.FromSeconds(20)), "no request");
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+                listener.Stop();
+            }
+        }
+
         private static Geo.ActionResult Locate()
         {
             return Await<Geo.ActionResult>((action, error) => Geo.Get(action));
@@ -69,6 +119,9 @@ namespace RalmeRel.Tests
         {
             var unknown = new City() { Code = "101190201", Name = "无锡" };
             Assert.Throws<WebException>(() => Await<CityWeatherData>((action, error) => FForecast.Get(unknown, action, error)));
+
+            // A reply cut short after its forecast part fails the same way.
+            Answering("{\"tqyb\":{\"city\":\"北京\"}}", () => Assert.Throws<WebException>(() => Await<CityWeatherData>((action, error) => FForecast.Get(Beijing, action, error))));
         }
 
         [Fact]
@@ -90,6 +143,10 @@ namespace RalmeRel.Tests
             var indices = Await<List<WeatherIndexRec>>((action, error) => Exponent.Get(Beijing, action, error));
 
             Assert.Equal(new[] { "冷", "弱", "较不宜", "适宜" }, indices.Select(i => i.tqzs.hint_24));
+
+            // A reply that ends with the separator holds no blank record.
+            Answering("{\"tqzs\":{\"hint_24\":\"冷\"}}##", () => indices = Await<List<WeatherIndexRec>>((action, error) => Exponent.Get(Beijing, action, error)));
+            Assert.Equal(new[] { "冷" }, indices.Select(i => i.tqzs.hint_24));
         }
 
         [Fact]

@@ -85,11 +85,10 @@ namespace RalmeRel.Interface.Feedback
                     stateObj.Action(result);
                 }
             }
-            catch (WebException ex)
+            catch (Exception ex)
             {
-                // Only WebException goes to errorCallback. A malformed reply body is not reported
-                // there.
-                stateObj.ErrorCallback(ex);
+                // A malformed reply body goes to errorCallback as a WebException too.
+                stateObj.ErrorCallback(ex as WebException ?? new WebException(ex.Message, ex));
             }
         }
 

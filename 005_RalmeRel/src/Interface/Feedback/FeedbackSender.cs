@@ -76,11 +76,13 @@ namespace RalmeRel.Interface.Feedback
 
             try
             {
-                var response = requestState.Request.EndGetResponse(ar) as HttpWebResponse;
-                // Reports the HTTP status as a number, e.g. 200. Error statuses normally surface
-                // as WebException and go to errorCallback instead. The response body is never
-                // read.
-                stateObj.Action((int)response.StatusCode);
+                using (var response = requestState.Request.EndGetResponse(ar) as HttpWebResponse)
+                {
+                    // Reports the HTTP status as a number, e.g. 200. Error statuses normally surface
+                    // as WebException and go to errorCallback instead. The response body is never
+                    // read.
+                    stateObj.Action((int)response.StatusCode);
+                }
             }
             catch (WebException ex)
             {

@@ -254,6 +254,13 @@ namespace RalmeRel.Weather.Interface.Common
                 request.Credentials = Credentials;
             }
 
+            // Header entries are copied onto every request, so changing Header affects all later
+            // calls. They are set before the body is written.
+            foreach (var item in Header)
+            {
+                request.Headers[item.Key] = item.Value;
+            }
+
             // Null or empty text sends no body at all.
             if (!string.IsNullOrEmpty(requestString))
             {
@@ -268,13 +275,6 @@ namespace RalmeRel.Weather.Interface.Common
                 }
             }
 
-            // Header entries are copied onto every request, so changing Header affects all later
-            // calls.
-            foreach (var item in Header)
-            {
-                request.Headers[item.Key] = item.Value;
-            }
-
             return request;
         }
 
@@ -287,6 +287,11 @@ namespace RalmeRel.Weather.Interface.Common
             if (Credentials != null)
             {
                 request.Credentials = Credentials;
+            }
+
+            foreach (var item in Header)
+            {
+                request.Headers[item.Key] = item.Value;
             }
 
             if (requestStream != null)
@@ -305,11 +310,6 @@ namespace RalmeRel.Weather.Interface.Common
                         sw.Write(buffer, 0, read);
                     }
                 }
-            }
-
-            foreach (var item in Header)
-            {
-                request.Headers[item.Key] = item.Value;
             }
 
             return request;

@@ -69,9 +69,9 @@ namespace RalmeRel.Weather.Interface.Internal
                     stateObj.Action(result);
                 }
             }
-            catch (WebException ex)
+            catch (Exception ex)
             {
-                stateObj.ErrorCallback(ex);
+                stateObj.ErrorCallback(ex as WebException ?? new WebException(ex.Message, ex));
             }
         }
 

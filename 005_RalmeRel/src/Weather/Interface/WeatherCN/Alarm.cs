@@ -87,11 +87,11 @@ namespace RalmeRel.Weather.Interface.WeatherCN
                     stateObj.Action(result);
                 }
             }
-            catch (WebException ex)
+            catch (Exception ex)
             {
-                // Only WebException reaches errorCallback. Both callbacks run on the thread that
-                // completes the response, not the UI thread.
-                stateObj.ErrorCallback(ex);
+                // A reply that can't be read reaches errorCallback as a WebException too. Both
+                // callbacks run on the thread that completes the response, not the UI thread.
+                stateObj.ErrorCallback(ex as WebException ?? new WebException(ex.Message, ex));
             }
         }
 

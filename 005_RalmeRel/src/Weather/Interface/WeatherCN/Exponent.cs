@@ -70,14 +70,16 @@ namespace RalmeRel.Weather.Interface.WeatherCN
                     var itemsJson = reader.ReadToEnd();
                     reader.Close();
 
-                    // Records are separated by "##". Every segment is deserialized, and result
-                    // keeps the reply's order with one entry per segment.
+                    // Records are separated by "##". Blank segments, such as a trailing one, are
+                    // skipped, and result keeps the reply's order with one entry per record.
                     var itemJsons = Regex.Split(itemsJson, "##");
 
                     var result = new List<WeatherIndexRec>();
 
                     foreach (var itemJson in itemJsons)
                     {
+                        if (string.IsNullOrWhiteSpace(itemJson)) continue;
+
                         var item = JsonSerializer.Deserialize<WeatherIndexRec>(itemJson);
 
                         result.Add(item);
@@ -86,11 +88,11 @@ namespace RalmeRel.Weather.Interface.WeatherCN
                     stateObj.Action(result);
                 }
             }
-            catch (WebException ex)
+            catch (Exception ex)
             {
-                // Only WebException is passed to errorCallback. action runs on the thread that
-                // completes the response.
-                stateObj.ErrorCallback(ex);
+                // A reply that can't be read reaches errorCallback as a WebException too. action
+                // runs on the thread that completes the response.
+                stateObj.ErrorCallback(ex as WebException ?? new WebException(ex.Message, ex));
             }
         }
     }

@@ -55,10 +55,11 @@ namespace RalmeRel.Weather.Interface.WeatherCN
                     state1.Action(weatherData);
                 }
             }
-            catch (WebException ex)
+            catch (Exception ex)
             {
-                // Only a WebException reaches the error callback.
-                state1.ErrorCallback(ex);
+                // A reply that can't be read as its three parts reaches the error callback as a
+                // WebException too.
+                state1.ErrorCallback(ex as WebException ?? new WebException(ex.Message, ex));
             }
         }
 

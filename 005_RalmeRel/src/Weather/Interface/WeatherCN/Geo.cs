@@ -1,5 +1,6 @@
 using System;
 using System.Device.Location;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -54,8 +55,8 @@ namespace RalmeRel.Weather.Interface.WeatherCN
 
                 // Longitude comes first, rounded to three decimals, e.g. 116.40741 and 39.90421
                 // give "116.407,39.904".
-                var lon = e.Position.Location.Longitude.ToString("0.000");
-                var lan = e.Position.Location.Latitude.ToString("0.000");
+                var lon = e.Position.Location.Longitude.ToString("0.000", CultureInfo.InvariantCulture);
+                var lan = e.Position.Location.Latitude.ToString("0.000", CultureInfo.InvariantCulture);
                 var positon = lon + "," + lan;
 
                 // Doubled braces are format escapes; the body becomes
