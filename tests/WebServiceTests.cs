@@ -48,7 +48,8 @@ namespace RalmeRel.Tests
         }
 
         /// <summary>
-        /// Makes call through a proxy that reads its one request and answers it with reply.
+        /// Makes call through a proxy that reads its one request and answers it with reply, or
+        /// drops the connection when reply is null: the network is gone.
         /// </summary>
         private static void Answering(string reply, Action call)
         {
@@ -72,6 +73,10 @@ namespace RalmeRel.Tests
                     for (int read = 0; read < body.Length;)
                     {
                         read += reader.Read(body, read, body.Length - read);
+                    }
+                    if (reply == null)
+                    {
+                        return;
                     }
 
                     var bytes = Encoding.UTF8.GetBytes(reply);
@@ -159,27 +164,7 @@ namespace RalmeRel.Tests
                 Assert.True(found.Success);
                 Assert.Equal("101280101", found.Result);
 
-                // A proxy that takes the request and drops the connection: the network is gone.
-                var dropper = new TcpListener(IPAddress.Loopback, 0);
-                dropper.Start();
-                dropper.BeginAcceptTcpClient(ar =>
-                {
-                    using (var client = dropper.EndAcceptTcpClient(ar))
-                    {
-                        client.GetStream().Read(new byte[4096], 0, 4096);
-                    }
-                }, null);
-                var proxy = WebRequest.DefaultWebProxy;
-                WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)dropper.LocalEndpoint).Port);
-                try
-                {
-                    Assert.Equal("定位失败，当前网络不可用", Locate().Result);
-                }
-                finally
-                {
-                    WebRequest.DefaultWebProxy = proxy;
-                    dropper.Stop();
-                }
+                Answering(null, () => Assert.Equal("定位失败，当前网络不可用", Locate().Result));
             }
             finally
             {
