@@ -55,7 +55,7 @@ namespace RalmeRel.Interface.Feedback
             // ids give an empty array.
             var sendEntity = new SendEntity
             {
-                LocationId = DeviceId,
+                DeviceId = DeviceId,
                 ProductId = ProductId,
                 FeedbackIds = feedbacks.Select(id => new FeedbackId { Id = id })
             };
@@ -69,8 +69,6 @@ namespace RalmeRel.Interface.Feedback
         {
             var requestState = (RequestState)ar.AsyncState;
             var stateObj = (StateObject)requestState.StateObject;
-
-            var fbEntities = stateObj.Entities;
 
             try
             {
@@ -99,7 +97,7 @@ namespace RalmeRel.Interface.Feedback
             [JsonProperty("productid")]
             public string ProductId { get; set; }
             [JsonProperty("localid")]
-            public string LocationId { get; set; }
+            public string DeviceId { get; set; }
             [JsonProperty("vecquestno")]
             public IEnumerable<FeedbackId> FeedbackIds { get; set; }
         }

@@ -24,12 +24,9 @@ namespace RalmeRel.Interface.Feedback
         internal static DateTime ConvertJavaScriptTicksToDateTime(long javaScriptTicks)
         {
 
-            DateTime result =
-              new DateTime(
+            return new DateTime(
                 (javaScriptTicks * TimeSpan.TicksPerMillisecond) + InitialJavaScriptDateTicks,
                 DateTimeKind.Utc);
-
-            return result;
         }
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
@@ -38,9 +35,7 @@ namespace RalmeRel.Interface.Feedback
 
             // Seconds become milliseconds first, e.g. 86400 gives 86,400,000 ms, which is
             // 1970-01-02 00:00 UTC. A null value converts to 0, the epoch itself.
-            var dateTime = ConvertJavaScriptTicksToDateTime(ticks * 1000);
-
-            return dateTime;
+            return ConvertJavaScriptTicksToDateTime(ticks * 1000);
         }
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
@@ -60,9 +55,7 @@ namespace RalmeRel.Interface.Feedback
         {
             int number = Convert.ToInt32(reader.Value);
 
-            var value = Convert.ToBoolean(number);
-
-            return value;
+            return Convert.ToBoolean(number);
         }
 
         public override bool CanConvert(Type objectType)

@@ -54,7 +54,7 @@ namespace RalmeRel.Interface.Feedback
             {
                 ApplicationVersion = Version,
                 Content = entity.Content,
-                LocationId = DeviceId,
+                DeviceId = DeviceId,
                 Os = OS,
                 OsVersion = OSVersion,
                 Product = ProductName,
@@ -71,8 +71,6 @@ namespace RalmeRel.Interface.Feedback
         {
             var requestState = (RequestState)ar.AsyncState;
             var stateObj = (StateObject)requestState.StateObject;
-
-            var feedback = stateObj.Entity;
 
             try
             {
@@ -111,7 +109,7 @@ namespace RalmeRel.Interface.Feedback
             [JsonProperty("type")]
             public string Type { get; set; }
             [JsonProperty("localid")]
-            public string LocationId { get; set; }
+            public string DeviceId { get; set; }
             [JsonProperty("questno")]
             public string QuestionId { get; set; }
             [JsonProperty("quest")]

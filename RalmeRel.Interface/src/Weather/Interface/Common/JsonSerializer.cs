@@ -14,8 +14,7 @@ namespace RalmeRel.Weather.Interface.Common
             var serializer = new Newtonsoft.Json.JsonSerializer();
             var reader = new JsonTextReader(new StringReader(text));
 
-            var result = serializer.Deserialize<T>(reader);
-            return result;
+            return serializer.Deserialize<T>(reader);
         }
 
         /// <summary>
@@ -26,8 +25,7 @@ namespace RalmeRel.Weather.Interface.Common
             var serializer = new Newtonsoft.Json.JsonSerializer();
             var reader = new JsonTextReader(new StreamReader(stream));
 
-            var result = serializer.Deserialize<T>(reader);
-            return result;
+            return serializer.Deserialize<T>(reader);
         }
     }
 }

@@ -91,10 +91,7 @@ namespace RalmeRel.Weather.Interface.Common
 
         public void Post(string url)
         {
-            AsyncCallback callback = ResponseCallBack;
-            object state = null;
-
-            Post(url, callback, state);
+            Post(url, ResponseCallBack, (object)null);
         }
 
         public void Post(string url, object stateObj)
@@ -119,9 +116,7 @@ namespace RalmeRel.Weather.Interface.Common
 
         public void Post(string url, object request, AsyncCallback callback)
         {
-            object state = null;
-
-            Post(url, request, callback, state);
+            Post(url, request, callback, null);
         }
 
         /// <summary>
@@ -149,17 +144,12 @@ namespace RalmeRel.Weather.Interface.Common
 
         public void Post(string url, string requestString, object stateObj)
         {
-            AsyncCallback callback = ResponseCallBack;
-            var state = stateObj;
-
-            Post(url, requestString, callback, state);
+            Post(url, requestString, ResponseCallBack, stateObj);
         }
 
         public void Post(string url, string requestString, AsyncCallback callback)
         {
-            object state = null;
-
-            Post(url, requestString, callback, state);
+            Post(url, requestString, callback, null);
         }
 
         /// <summary>
@@ -167,30 +157,22 @@ namespace RalmeRel.Weather.Interface.Common
         /// </summary>
         public void Post(string url, string requestString, AsyncCallback callback, object stateObj)
         {
-            var state = stateObj;
-
-            GetResponse(url, "POST", requestString, callback, state);
+            GetResponse(url, "POST", requestString, callback, stateObj);
         }
 
         public void Post(string url, Stream requestStream)
         {
-            AsyncCallback callback = ResponseCallBack;
-
-            Post(url, requestStream, callback);
+            Post(url, requestStream, ResponseCallBack);
         }
 
         public void Post(string url, Stream requestStream, object stateObj)
         {
-            var state = stateObj;
-
-            Post(url, requestStream, ResponseCallBack, state);
+            Post(url, requestStream, ResponseCallBack, stateObj);
         }
 
         public void Post(string url, Stream requestStream, AsyncCallback callback)
         {
-            object state = null;
-
-            Post(url, requestStream, callback, state);
+            Post(url, requestStream, callback, null);
         }
 
         /// <summary>
@@ -199,9 +181,7 @@ namespace RalmeRel.Weather.Interface.Common
         /// </summary>
         public void Post(string url, Stream requestStream, AsyncCallback callback, object stateObj)
         {
-            var state = stateObj;
-
-            GetResponse(url, "POST", requestStream, callback, state);
+            GetResponse(url, "POST", requestStream, callback, stateObj);
         }
 
         #endregion

@@ -34,26 +34,26 @@ namespace RalmeRel.Weather.Interface.WeatherCN
 
         public static void Get(City city, Action<IEnumerable<CityAlarm>> action, Action<WebException> errorCallback)
         {
-            var citys = new[] { city };
+            var cities = new[] { city };
 
-            Get(citys, action, errorCallback);
+            Get(cities, action, errorCallback);
         }
 
-        public static void Get(IEnumerable<City> city, Action<IEnumerable<CityAlarm>> action, Action<WebException> errorCallback)
+        public static void Get(IEnumerable<City> cities, Action<IEnumerable<CityAlarm>> action, Action<WebException> errorCallback)
         {
             // City codes are joined with commas, e.g. codes 1 and 2 give "1,2" in the sxyj request
             // body.
-            var cityCode = string.Join(",", city.Select(c => c.Code));
+            var cityCode = string.Join(",", cities.Select(c => c.Code));
             var request = "{\"sxyj\":{\"city\":\"" + cityCode + "\"}}";
 
-            client.Post(HttpUrl.WeatherAlarm, request, new StateObject() { City = city, Action = action, ErrorCallback = errorCallback });
+            client.Post(HttpUrl.WeatherAlarm, request, new StateObject() { Cities = cities, Action = action, ErrorCallback = errorCallback });
         }
         private static void ResponseCallBack(IAsyncResult ar)
         {
             var requestState = (RequestState)ar.AsyncState;
             var stateObj = (StateObject)requestState.StateObject;
 
-            var cityEntities = stateObj.City;
+            var cityEntities = stateObj.Cities;
 
             try
             {
@@ -99,7 +99,7 @@ namespace RalmeRel.Weather.Interface.WeatherCN
 
         private class StateObject
         {
-            public IEnumerable<City> City { get; set; }
+            public IEnumerable<City> Cities { get; set; }
             public Action<IEnumerable<CityAlarm>> Action { get; set; }
 
             public Action<WebException> ErrorCallback { get; set; }

@@ -58,7 +58,6 @@ namespace RalmeRel.Weather.Interface.WeatherCN
         {
             var requestState = (RequestState)ar.AsyncState;
             var stateObj = (StateObject)requestState.StateObject;
-            var city = stateObj.City;
 
             try
             {

@@ -25,18 +25,18 @@ namespace RalmeRel.Weather.Interface.WeatherCN
         public static void Get(City city,Action<CityWeatherData> action,Action<WebException> errorCallback)
         {
             // The request body names the city code; code 123 gives {"tqyb":{"cityId":"123"}}.
-            string macStr = "{\"tqyb\":{\"cityId\":\"" + city.Code + "\"}}";
-            client.Post(HttpUrl.WeatherNew, macStr, new StateObject() { City = city, Action = action, ErrorCallback = errorCallback });
+            string request = "{\"tqyb\":{\"cityId\":\"" + city.Code + "\"}}";
+            client.Post(HttpUrl.WeatherNew, request, new StateObject() { City = city, Action = action, ErrorCallback = errorCallback });
         }
 
         private static void ResponseCallBack(IAsyncResult ar)
         { 
-            RequestState state = ar.AsyncState as RequestState;
-            StateObject state1 = state.StateObject as StateObject;
-            var city = state1.City;
+            RequestState requestState = ar.AsyncState as RequestState;
+            StateObject stateObj = requestState.StateObject as StateObject;
+            var city = stateObj.City;
             try
             {
-                HttpWebResponse response = state.Request.EndGetResponse(ar) as HttpWebResponse;
+                HttpWebResponse response = requestState.Request.EndGetResponse(ar) as HttpWebResponse;
                 using (Stream stream = response.GetResponseStream())
                 {
                     StreamReader reader = new StreamReader(stream);
@@ -45,21 +45,21 @@ namespace RalmeRel.Weather.Interface.WeatherCN
                     // The reply holds three JSON parts split by "#,", in order forecast, current
                     // conditions, advert.
                     var jsons = Regex.Split(responseText, "#,");
-                    ForecastWeatherData forecase = JsonSerializer.Deserialize<ForecastWeatherData>(jsons[0]);
+                    ForecastWeatherData forecast = JsonSerializer.Deserialize<ForecastWeatherData>(jsons[0]);
                     // IsNight is true only when fchh equals "18".
-                    forecase.tqyb.IsNight = forecase.tqyb.fchh == "18";
+                    forecast.tqyb.IsNight = forecast.tqyb.fchh == "18";
                     ActualWeatherData actual = JsonSerializer.Deserialize<ActualWeatherData>(jsons[1]);
                     AD ad = JsonSerializer.Deserialize<AD>(jsons[2]);
-                    CityWeatherData weatherData = new CityWeatherData(city, forecase, actual, ad);
+                    CityWeatherData weatherData = new CityWeatherData(city, forecast, actual, ad);
                     weatherData.UpDataTime = DateTime.Now;
-                    state1.Action(weatherData);
+                    stateObj.Action(weatherData);
                 }
             }
             catch (Exception ex)
             {
                 // A reply that can't be read as its three parts reaches the error callback as a
                 // WebException too.
-                state1.ErrorCallback(ex as WebException ?? new WebException(ex.Message, ex));
+                stateObj.ErrorCallback(ex as WebException ?? new WebException(ex.Message, ex));
             }
         }
 

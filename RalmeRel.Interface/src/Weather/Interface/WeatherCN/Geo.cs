@@ -56,16 +56,16 @@ namespace RalmeRel.Weather.Interface.WeatherCN
                 // Longitude comes first, rounded to three decimals, e.g. 116.40741 and 39.90421
                 // give "116.407,39.904".
                 var lon = e.Position.Location.Longitude.ToString("0.000", CultureInfo.InvariantCulture);
-                var lan = e.Position.Location.Latitude.ToString("0.000", CultureInfo.InvariantCulture);
-                var positon = lon + "," + lan;
+                var lat = e.Position.Location.Latitude.ToString("0.000", CultureInfo.InvariantCulture);
+                var position = lon + "," + lat;
 
                 // Doubled braces are format escapes; the body becomes
                 // {"gps":{"xy":"116.407,39.904"}}.
-                var urlRequest = string.Format("{{\"gps\":{{\"xy\":\"{0}\"}}}}", positon);
+                var urlRequest = string.Format("{{\"gps\":{{\"xy\":\"{0}\"}}}}", position);
 
                 client.Post(HttpUrl.Gps, urlRequest, new StateObject
                                                      {
-                                                         Position = positon,
+                                                         Position = position,
                                                          Action = action,
                                                      });
             };
@@ -81,7 +81,6 @@ namespace RalmeRel.Weather.Interface.WeatherCN
         {
             var requestState = (RequestState)ar.AsyncState;
             var stateObj = (StateObject)requestState.StateObject;
-            var feedback = stateObj.Position;
 
             try
             {
@@ -96,9 +95,7 @@ namespace RalmeRel.Weather.Interface.WeatherCN
                     // '+' and '#' both act as separators, and results[1] is the text between the
                     // first and second, e.g. "a+b#c" gives "b". The reply must hold at least one
                     // separator.
-                    var result1 = str.Replace("+", "#");
-
-                    var results = Regex.Split(result1, "#");
+                    var results = Regex.Split(str.Replace("+", "#"), "#");
 
                     var result = new ActionResult
                     {

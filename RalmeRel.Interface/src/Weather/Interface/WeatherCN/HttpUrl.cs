@@ -6,12 +6,12 @@ namespace RalmeRel.Weather.Interface.WeatherCN
         /// Must stay above the other fields. Static fields initialize in text order, and otherwise
         /// the URLs below would lack the host.
         /// </summary>
-        private static string Ip = @"http://app.weather.com.cn";
+        private static string BaseUrl = @"http://app.weather.com.cn";
 
-        public static string Gps = Ip + @"/geo";
-        public static string UserInfoFeedBack = Ip + @"/autosjwp.jsp";
-        public static string Weather = Ip + @"/ws";
-        public static string WeatherAlarm = Ip + @"/alarm";
-        public static string WeatherNew = Ip + @"/weather";
+        public static string Gps = BaseUrl + @"/geo";
+        public static string UserInfoFeedBack = BaseUrl + @"/autosjwp.jsp";
+        public static string Weather = BaseUrl + @"/ws";
+        public static string WeatherAlarm = BaseUrl + @"/alarm";
+        public static string WeatherNew = BaseUrl + @"/weather";
     }
 }
