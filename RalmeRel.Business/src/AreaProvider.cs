@@ -93,13 +93,13 @@ namespace RalmeRel.Business
             }
         }
 
-        public IEnumerable<IArea> GetProvincePath(Province area)
+        public IEnumerable<IArea> GetProvincePath(Province province)
         {
             // This makes no database call, and each call adds a new Country.
             List<IArea> path = new List<IArea>();
 
             path.Add(new Country());
-            path.Add(area);
+            path.Add(province);
 
             return path;
         }

@@ -17,7 +17,7 @@ namespace RalmeRel.Entities.Area
 
         IEnumerable<IArea> GetCityPath(City city);
 
-        IEnumerable<IArea> GetProvincePath(Province area);
+        IEnumerable<IArea> GetProvincePath(Province province);
 
         string GetProvinceName(City city);
     }
