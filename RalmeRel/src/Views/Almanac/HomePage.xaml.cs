@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
 using System.Windows.Navigation;
-using System.Threading;
 using RalmeRel.ViewModels.Almanac;
 using Microsoft.Phone.Shell;
 using System.Windows.Controls.Primitives;
@@ -66,7 +65,7 @@ namespace RalmeRel.Views.Almanac
             // dispatcher, where the bound models and the navigation handlers also run.
             var selectedIndex = AcmanacList.SelectedIndex;
 
-            WaitCallback getData = delegate(object obj)
+            Dispatcher.BeginInvoke(() =>
             {
                 AlmanacModel.Model.SetDate(date);
 
@@ -81,9 +80,7 @@ namespace RalmeRel.Views.Almanac
                         list[index].SetDate(date.AddDays(i));
                     }
                 }
-            };
-
-            Dispatcher.BeginInvoke(() => getData(null));
+            });
         }
     }
 }

@@ -57,7 +57,7 @@ namespace RalmeRel.Views.Common {
 
             // All portrait orientations share the Portrait bit, so both upright and upside-down
             // show the placeholder.
-            SystemTrayPlaceholder.Visibility = ((((int)e.Orientation) & ((int)PageOrientation.Portrait )) != 0) ? Visibility.Visible : Visibility.Collapsed;
+            SystemTrayPlaceholder.Visibility = ((e.Orientation & PageOrientation.Portrait) != 0) ? Visibility.Visible : Visibility.Collapsed;
         }
 
         protected override void OnNavigatedFrom(NavigationEventArgs e)

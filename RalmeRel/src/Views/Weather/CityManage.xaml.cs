@@ -99,10 +99,10 @@ namespace RalmeRel.Views.Weather
                 // its area and its province must each appear exactly once.
                 var city = dc.Cities.Single(c => c.Code == cityCode);
                 var area = dc.Areas.Single(a => a.Code == city.AreaCode);
-                var placeName = dc.Provinces.Single(p => p.Code == area.ProvinceCode);
+                var place = dc.Provinces.Single(p => p.Code == area.ProvinceCode);
 
                 // A province named X becomes "[X]".
-                province = string.Format("[{0}]", placeName.Name);
+                province = string.Format("[{0}]", place.Name);
             }
 
             return province;
@@ -124,7 +124,7 @@ namespace RalmeRel.Views.Weather
                 MainSelector.Visibility = Visibility.Collapsed;
                 SecoundarySelector.Visibility = Visibility.Visible;
 
-                (SubAreaList as Control).Foreground = new SolidColorBrush(Color.FromArgb(255, 255, 255, 255));
+                SubAreaList.Foreground = new SolidColorBrush(Color.FromArgb(255, 255, 255, 255));
             }
         }
 
@@ -164,9 +164,9 @@ namespace RalmeRel.Views.Weather
                     SubAreaList.ItemsSource = place.Children;
                     // Children of an Area use a different text color from the other levels.
                     if (place is RalmeRel.Entities.Area.Area)
-                        (SubAreaList as Control).Foreground = new SolidColorBrush(Color.FromArgb(255, 230, 153, 33));
+                        SubAreaList.Foreground = new SolidColorBrush(Color.FromArgb(255, 230, 153, 33));
                     else
-                        (SubAreaList as Control).Foreground = new SolidColorBrush(Color.FromArgb(255, 255, 255, 255));
+                        SubAreaList.Foreground = new SolidColorBrush(Color.FromArgb(255, 255, 255, 255));
                 }
             }
         }
