@@ -61,9 +61,9 @@ namespace RalmeRel.Weather.Interface.WeatherCN
 
                 // Doubled braces are format escapes; the body becomes
                 // {"gps":{"xy":"116.407,39.904"}}.
-                var urlRequest = string.Format("{{\"gps\":{{\"xy\":\"{0}\"}}}}", position);
+                var request = string.Format("{{\"gps\":{{\"xy\":\"{0}\"}}}}", position);
 
-                client.Post(HttpUrl.Gps, urlRequest, new StateObject
+                client.Post(HttpUrl.Gps, request, new StateObject
                                                      {
                                                          Position = position,
                                                          Action = action,
